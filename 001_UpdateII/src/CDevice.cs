@@ -61,7 +61,7 @@ namespace Update_II
             // Port and baud rate are remembered in the settings only when a device type was
             // recognised, so a failed search does not overwrite the last working connection. This
             // check ignores the call's returned result.
-            if (m_curDevice.m_devType != EDeviceType.NONE)
+            if (m_curDevice.m_devType != EDeviceType.DEV_UNKNOWN)
             {
                 Properties.Settings.Default.strLastCOMPort    = m_curDevice.m_strConnectedViaPort;
                 Properties.Settings.Default.uiLastBaudrate_Baud = m_curDevice.m_uiBaudrate_Baud;
@@ -92,7 +92,7 @@ namespace Update_II
 
             // Without an identified device nothing is sent and false is returned. The same guard
             // applies to the EEPROM writer, date/time and manufacturer calls.
-            if (m_curDevice.m_devType != EDeviceType.NONE)
+            if (m_curDevice.m_devType != EDeviceType.DEV_UNKNOWN)
             {
                 // The bootloader state recorded in the identity is passed along with the image,
                 // and fp receives progress.
@@ -109,7 +109,7 @@ namespace Update_II
         {
             bool bReturn = false;
 
-            if (m_curDevice.m_devType != EDeviceType.NONE)
+            if (m_curDevice.m_devType != EDeviceType.DEV_UNKNOWN)
             {
                 bReturn = Program.g_curConnection.DEVStartEEPWriter(m_curDevice.m_strConnectedViaPort,
                                                                     m_curDevice.m_uiBaudrate_Baud);
@@ -126,7 +126,7 @@ namespace Update_II
             string strProgVers    = "";
             bool  bReturn        = false;
 
-            if (m_curDevice.m_devType != EDeviceType.NONE)
+            if (m_curDevice.m_devType != EDeviceType.DEV_UNKNOWN)
             {
                 // Setting the date and time also returns the software and program versions
                 // reported by the device.
@@ -152,7 +152,7 @@ namespace Update_II
         {
             bool bReturn = false;
 
-            if (m_curDevice.m_devType != EDeviceType.NONE)
+            if (m_curDevice.m_devType != EDeviceType.DEV_UNKNOWN)
             {
                 bReturn = Program.g_curConnection.DEVSetManufacturer(m_curDevice.m_strConnectedViaPort,
                                                                      m_curDevice.m_uiBaudrate_Baud,

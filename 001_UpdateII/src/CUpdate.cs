@@ -47,9 +47,9 @@ namespace Update_II
             // Within each branch the later assignment wins, so a non-M16C65 CPU overrides the
             // receiver-board choice. For example, an M16C65 device with board index B reads
             // pHotoFlexEEP_v01.mot, while a non-M16C65 device always reads pHotoFlexEEP_PT.mot.
-            // ISE devices use the _P software image where the others use _T. Unknown device types
+            // DEV_PHOTOFLEX devices use the _P software image where the others use _T. Unknown device types
             // return false.
-            if (devType == EDeviceType.pHOTOFLEX_ISE)
+            if (devType == EDeviceType.DEV_PHOTOFLEX)
             {
                 strFilePath = strPath + m_strProgFileNamepHotoFlex;
                 if (bIsM16C65 == false)
@@ -65,7 +65,7 @@ namespace Update_II
                 if (GetFileVersion(ref strVersionPrograms, strFilePath) == false)
                     return false;
             }
-            else if (devType == EDeviceType.pHOTOFLEX)
+            else if (devType == EDeviceType.DEV_PHOTOFLEX_TURB)
             {
                 strFilePath = strPath + m_strProgFileNamepHotoFlex;
                 if (bIsM16C65 == false)
@@ -81,9 +81,9 @@ namespace Update_II
                 if (GetFileVersion(ref strVersionPrograms, strFilePath) == false)
                     return false;
             }
-            else if (devType == EDeviceType.SE2x0)
+            else if (devType == EDeviceType.DEV_TURB_430_IR)
             {
-                // SE2x0, SE20, Turb750 and PhotoLab read only a software version;
+                // Turb 430 IR, Turb 430 T, Turb 750 and PhotoLab read only a software version;
                 // strVersionPrograms stays empty.
                 strFilePath = strPath + m_strProgFileNamepHotoFlex;
                 if (bIsM16C65 == false)
@@ -91,7 +91,7 @@ namespace Update_II
                 if (GetFileVersion(ref strVersionSoftware, strFilePath) == false)
                     return false;
             }
-            else if (devType == EDeviceType.SE20)
+            else if (devType == EDeviceType.DEV_TURB_430_T)
             {
                 strFilePath = strPath + m_strProgFileNamepHotoFlex;
                 if (bIsM16C65 == false)
@@ -99,14 +99,14 @@ namespace Update_II
                 if (GetFileVersion(ref strVersionSoftware, strFilePath) == false)
                     return false;
             }
-            else if ((devType == EDeviceType.TURB750) ||
-                     (devType == EDeviceType.TURB750_2))
+            else if ((devType == EDeviceType.DEV_TURB_750_IR) ||
+                     (devType == EDeviceType.DEV_TURB_750_T))
             {
                 strFilePath = strPath + m_strProgFileNameTurb750;
                 if (GetFileVersion(ref strVersionSoftware, strFilePath) == false)
                     return false;
             }
-            else if (devType == EDeviceType.PHOTOLAB)
+            else if (devType == EDeviceType.DEV_PHOTOLAB)
             {
                 strFilePath = strPath + m_strProgFileNamePhotoLab;
                 if (GetFileVersion(ref strVersionSoftware, strFilePath) == false)
@@ -156,7 +156,7 @@ namespace Update_II
             string  strFilePath    = "";
             string  strParameter    = "";
 
-            manType = EManufacturerType.NONE;
+            manType = EManufacturerType.MAN_UNKNOWN;
 
             try
             {
@@ -164,15 +164,15 @@ namespace Update_II
                 strFilePath    = strPath + @"ProgDevice.ini";
                 CIni    ini        = new CIni(strFilePath);
 
-                // A missing or unknown value leaves NONE and still returns true. False is returned
+                // A missing or unknown value leaves MAN_UNKNOWN and still returns true. False is returned
                 // only when an exception is thrown.
                 strParameter = ini.getValue("Common", "Manufacturer", true);
                 if (strParameter == "0")
-                    manType = EManufacturerType.INTERN;
+                    manType = EManufacturerType.MAN_QUALAREL;
                 else if (strParameter == "1")
-                    manType = EManufacturerType.CUSTOMER1;
+                    manType = EManufacturerType.MAN_CHEMETRICS;
                 else if (strParameter == "2")
-                    manType = EManufacturerType.CUSTOMER2;
+                    manType = EManufacturerType.MAN_YSI;
             }
             catch (System.Exception) { return false; }
 
@@ -196,7 +196,7 @@ namespace Update_II
             // image (or the PhotoLab firmware), and bComplete true does the rest. Without the
             // bootloader one call does everything, including the EEPROM steps only when bComplete
             // is set. Date and time are always the last step.
-            if (devType == EDeviceType.PHOTOLAB)
+            if (devType == EDeviceType.DEV_PHOTOLAB)
             {
                 if (bBootloader == true)
                 {
@@ -237,7 +237,7 @@ namespace Update_II
                     {
                         // The receiver-board index is not considered in this first bootloader
                         // pass. The _v01 EEPROM image is flashed in the second pass instead.
-                        if (devType == EDeviceType.TURB750 || devType == EDeviceType.TURB750_2)
+                        if (devType == EDeviceType.DEV_TURB_750_IR || devType == EDeviceType.DEV_TURB_750_T)
                             strFilePathEEP = m_strProgFileNameTurb750EEP;
                         else
                         {
@@ -254,7 +254,7 @@ namespace Update_II
                     }
                     else
                     {
-                        if ((devType != EDeviceType.TURB750 && devType != EDeviceType.TURB750_2))
+                        if ((devType != EDeviceType.DEV_TURB_750_IR && devType != EDeviceType.DEV_TURB_750_T))
                         {
                             if (bIsReceiverBoardIdxB == true)
                             {
@@ -270,17 +270,17 @@ namespace Update_II
                         if (Program.g_com2Dev.DEVStartEEPWriter() == false)
                             return false;
 
-                        if (devType == EDeviceType.TURB750 || devType == EDeviceType.TURB750_2)
+                        if (devType == EDeviceType.DEV_TURB_750_IR || devType == EDeviceType.DEV_TURB_750_T)
                             strFilePathPrograms = m_strProgFileNameTurb750;
                         else
                         {
                             // Same choice as GetProgFileVersion: a non-M16C65 CPU takes _T, or _P
-                            // for ISE devices. Turb750_2 shares the Turb750 files.
+                            // for DEV_PHOTOFLEX. DEV_TURB_750_T shares the DEV_TURB_750_IR files.
                             strFilePathPrograms = m_strProgFileNamepHotoFlex;
                             if (bIsM16C65 == false)
                             {
                                 strFilePathPrograms = m_strProgFileNamepHotoFlexT;
-                                if (devType == EDeviceType.pHOTOFLEX_ISE)
+                                if (devType == EDeviceType.DEV_PHOTOFLEX)
                                     strFilePathPrograms = m_strProgFileNamepHotoFlexP;
                             }
                         }
@@ -307,7 +307,7 @@ namespace Update_II
                     // writer are skipped.
                     if (bComplete == true)
                     {
-                        if (devType == EDeviceType.TURB750 || devType == EDeviceType.TURB750_2)
+                        if (devType == EDeviceType.DEV_TURB_750_IR || devType == EDeviceType.DEV_TURB_750_T)
                             strFilePathEEP = m_strProgFileNameTurb750EEP;
                         else
                         {
@@ -328,7 +328,7 @@ namespace Update_II
                             return false;
                     }
 
-                    if (devType == EDeviceType.TURB750 || devType == EDeviceType.TURB750_2)
+                    if (devType == EDeviceType.DEV_TURB_750_IR || devType == EDeviceType.DEV_TURB_750_T)
                         strFilePathPrograms = m_strProgFileNameTurb750;
                     else
                     {
@@ -336,7 +336,7 @@ namespace Update_II
                         if (bIsM16C65 == false)
                         {
                             strFilePathPrograms = m_strProgFileNamepHotoFlexT;
-                            if (devType == EDeviceType.pHOTOFLEX_ISE)
+                            if (devType == EDeviceType.DEV_PHOTOFLEX)
                                 strFilePathPrograms = m_strProgFileNamepHotoFlexP;
                         }
                     }

@@ -32,7 +32,7 @@ namespace Update_II
 
         /// <summary>
         /// Internal mode has several effects. It forces the update whatever the versions, offers
-        /// the device selection dialog and skips the PHOTOLAB/PHOTOFLEX manufacturer check. It also
+        /// the device selection dialog and skips the DEV_PHOTOFLEX/DEV_PHOTOFLEX_TURB manufacturer check. It also
         /// keeps the start button enabled after a successful update.
         /// </summary>
         private bool m_bIsIntern;
@@ -228,7 +228,7 @@ namespace Update_II
             m_curState = EFormState.START_UPDATE;
             // The device data is cleared before connecting. This keeps a bootloader flag or device
             // type left over from the previous run from steering this run or the labels.
-            Program.g_curDevice.DevType = EDeviceType.UNKNOWN;
+            Program.g_curDevice.DevType = EDeviceType.DEV_UNKNOWN;
             Program.g_curDevice.Identity.m_bBootloaderActive = false;
             AdaptControls();
 
@@ -249,7 +249,7 @@ namespace Update_II
                     bBootloaderActive = true;
 
                     // get device type from .sdf file
-                    EDeviceType tempDevType = EDeviceType.UNKNOWN;
+                    EDeviceType tempDevType = EDeviceType.DEV_UNKNOWN;
                     if (this.GetDevTypeFromFile(ref tempDevType))
                     {
                         Program.g_curDevice.DevType = tempDevType;
@@ -273,7 +273,7 @@ namespace Update_II
                             if (Program.g_com2Dev.DEVConnect(ref strFeedBack) == false)
                             {
                                 m_curState = EFormState.UPDATE_FAILED;
-                                Program.g_curDevice.DevType = EDeviceType.UNKNOWN;
+                                Program.g_curDevice.DevType = EDeviceType.DEV_UNKNOWN;
                                 Program.g_curDevice.Identity.m_bBootloaderActive = false;
                                 AdaptControls();
                                 return;
@@ -285,7 +285,7 @@ namespace Update_II
                         else
                         {
                             m_curState = EFormState.UPDATE_FAILED;
-                            Program.g_curDevice.DevType = EDeviceType.UNKNOWN;
+                            Program.g_curDevice.DevType = EDeviceType.DEV_UNKNOWN;
                             Program.g_curDevice.Identity.m_bBootloaderActive = false;
                             AdaptControls();
                             return;
@@ -297,7 +297,7 @@ namespace Update_II
                         // be programmed, and the form returns to START_UPDATE.
                         MessageBox.Show(Program.g_resMan.GetString("strErrProgFileVersion"), Program.g_resMan.GetString("strMsgBoxError"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         m_curState = EFormState.START_UPDATE;
-                        Program.g_curDevice.DevType = EDeviceType.UNKNOWN;
+                        Program.g_curDevice.DevType = EDeviceType.DEV_UNKNOWN;
                         Program.g_curDevice.Identity.m_bBootloaderActive = false;
                         AdaptControls();
                         return;
@@ -322,7 +322,7 @@ namespace Update_II
                     if (rstDevSel != DialogResult.OK)
                     {
                         m_curState = EFormState.START_UPDATE;
-                        Program.g_curDevice.DevType = EDeviceType.UNKNOWN;
+                        Program.g_curDevice.DevType = EDeviceType.DEV_UNKNOWN;
                         Program.g_curDevice.Identity.m_bBootloaderActive = false;
                         AdaptControls();
                         return;
@@ -334,10 +334,10 @@ namespace Update_II
                     bProgramVersionOk = true;
                     if (Program.g_curUpdate.GetManufacturerFromPackage(ref manType))
                     {
-                        // The manufacturer must match the package only for PHOTOLAB and PHOTOFLEX
+                        // The manufacturer must match the package only for DEV_PHOTOFLEX and DEV_PHOTOFLEX_TURB
                         // outside internal mode. Other types only need the package to name some
                         // manufacturer.
-                        if ((m_bIsIntern == false) && ((Program.g_curDevice.Identity.m_devType == EDeviceType.PHOTOLAB) || (Program.g_curDevice.Identity.m_devType == EDeviceType.PHOTOFLEX)))
+                        if ((m_bIsIntern == false) && ((Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_PHOTOFLEX) || (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_PHOTOFLEX_TURB)))
                         {
                             if (manType != Program.g_curDevice.Identity.m_manType)
                             {
@@ -368,16 +368,16 @@ namespace Update_II
                                 m_curState = EFormState.PROGRAMMING;
                                 AdaptControls();
                                 bool bUpdateFPGA = true;
-                                // The FPGA is skipped for the external temperature sensor and the
-                                // terminal, and for M16C65 oxygen devices. The same rule is
+                                // The FPGA is skipped for Turb 750 IR and Turb 750 T, and for
+                                // M16C65 Turb 430 devices. The same rule is
                                 // repeated for the reinstall path and must be kept in step with
                                 // it.
-                                if ((Program.g_curDevice.Identity.m_devType == EDeviceType.EXTERNAL_TEMPERATURE_SENSOR) || (Program.g_curDevice.Identity.m_devType == EDeviceType.TERMINAL))
+                                if ((Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_TURB_750_IR) || (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_TURB_750_T))
                                 {
                                     bUpdateFPGA = false;
                                 }
 
-                                if ((Program.g_curDevice.Identity.m_devType == EDeviceType.OXYGEN17) || (Program.g_curDevice.Identity.m_devType == EDeviceType.OXYGEN22))
+                                if ((Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_TURB_430_IR) || (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_TURB_430_T))
                                 {
                                     if (Program.g_curDevice.Identity.m_bIsM16C65)
                                     {
@@ -404,7 +404,7 @@ namespace Update_II
 
                                     // For these types the reinstall question defaults to No. All
                                     // other types use the default button, Yes.
-                                    if ((Program.g_curDevice.Identity.m_devType == EDeviceType.OXYGEN17) || (Program.g_curDevice.Identity.m_devType == EDeviceType.OXYGEN22) || (Program.g_curDevice.Identity.m_devType == EDeviceType.EXTERNAL_TEMPERATURE_SENSOR) || (Program.g_curDevice.Identity.m_devType == EDeviceType.TERMINAL) || (Program.g_curDevice.Identity.m_devType == EDeviceType.TURBIDITY))
+                                    if ((Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_TURB_430_IR) || (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_TURB_430_T) || (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_TURB_750_IR) || (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_TURB_750_T) || (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_PHOTOLAB))
                                         rst = MessageBox.Show(string.Format(Program.g_resMan.GetString("strErrSoftVersionEqual"), Environment.NewLine), Program.g_resMan.GetString("strMsgBoxInfo"), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
                                     else
                                         rst = MessageBox.Show(string.Format(Program.g_resMan.GetString("strUpdateAskPrograms"), Environment.NewLine), Program.g_resMan.GetString("strMsgBoxInfo"), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
@@ -417,12 +417,12 @@ namespace Update_II
 
                                         // This is the same FPGA rule as in the first update
                                         // branch. Change both together.
-                                        if ((Program.g_curDevice.Identity.m_devType == EDeviceType.EXTERNAL_TEMPERATURE_SENSOR) || (Program.g_curDevice.Identity.m_devType == EDeviceType.TERMINAL))
+                                        if ((Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_TURB_750_IR) || (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_TURB_750_T))
                                         {
                                             bUpdateFPGA = false;
                                         }
 
-                                        if ((Program.g_curDevice.Identity.m_devType == EDeviceType.OXYGEN17) || (Program.g_curDevice.Identity.m_devType == EDeviceType.OXYGEN22))
+                                        if ((Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_TURB_430_IR) || (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_TURB_430_T))
                                         {
                                             if (Program.g_curDevice.Identity.m_bIsM16C65)
                                             {
@@ -482,7 +482,7 @@ namespace Update_II
 
         /// <summary>
         /// This derives the device type from the package content when the device cannot report it.
-        /// It returns false, with devType UNKNOWN, when none of the three probed types is in the
+        /// It returns false, with devType DEV_UNKNOWN, when none of the three probed types is in the
         /// package.
         /// </summary>
         private bool GetDevTypeFromFile(ref EDeviceType devType)
@@ -494,7 +494,7 @@ namespace Update_II
             // This is only a sink for the version output of the probes below.
             int iDummy = 0;
 
-            devType = EDeviceType.UNKNOWN;
+            devType = EDeviceType.DEV_UNKNOWN;
             try
             {
                 pakFile = Path.GetDirectoryName(Application.ExecutablePath) + "\\";
@@ -506,28 +506,28 @@ namespace Update_II
             }
 
             // get device type by checking .sdf file
-            bHasMainInclMM_PhotoLab = Program.g_curUpdate.GetProgFileVersion(ref iDummy, true, false, EDeviceType.PHOTOLAB);
+            bHasMainInclMM_PhotoLab = Program.g_curUpdate.GetProgFileVersion(ref iDummy, true, false, EDeviceType.DEV_PHOTOFLEX);
             // All probes pass true for M16C65 and false for receiver board index B. Only whether a
             // file exists matters; the version written to iDummy is discarded.
-            bool bHasMainInclMM_Turbidity = Program.g_curUpdate.GetProgFileVersion(ref iDummy, true, false, EDeviceType.TURBIDITY);
-            bHasMainInclMM_EXT17 = Program.g_curUpdate.GetProgFileVersion(ref iDummy, true, false, EDeviceType.EXTERNAL_TEMPERATURE_SENSOR);
+            bool bHasMainInclMM_Turbidity = Program.g_curUpdate.GetProgFileVersion(ref iDummy, true, false, EDeviceType.DEV_PHOTOLAB);
+            bHasMainInclMM_EXT17 = Program.g_curUpdate.GetProgFileVersion(ref iDummy, true, false, EDeviceType.DEV_TURB_750_IR);
 
-            // The checks run in a fixed order: turbidity, then external temperature sensor, then
-            // PhotoLab. If the package holds files for several types, the first match in this
+            // The checks run in a fixed order: PhotoLab, then Turb 750 IR, then pHotoFlex. If
+            // the package holds files for several types, the first match in this
             // order wins.
             if (bHasMainInclMM_Turbidity)
             {
-                devType = EDeviceType.TURBIDITY;
+                devType = EDeviceType.DEV_PHOTOLAB;
                 bGetTypeOk = true;
             }
             else if (bHasMainInclMM_EXT17)
             {
-                devType = EDeviceType.EXTERNAL_TEMPERATURE_SENSOR;
+                devType = EDeviceType.DEV_TURB_750_IR;
                 bGetTypeOk = true;
             }
             else if (bHasMainInclMM_PhotoLab)
             {
-                devType = EDeviceType.PHOTOLAB;
+                devType = EDeviceType.DEV_PHOTOFLEX;
                 bGetTypeOk = true;
             }
 
@@ -588,8 +588,8 @@ namespace Update_II
                     lblDevNameVal.Text = Program.g_curDevice.Identity.m_strName;
                     lblDevPCBNoVal.Text = Program.g_curDevice.Identity.m_strPCBNumber;
                     lblDevSoftVersVal.Text = Program.g_curDevice.Identity.m_strSoftVersion;
-                    // Turbidity devices show no serial number.
-                    if (Program.g_curDevice.Identity.m_devType == EDeviceType.TURBIDITY)
+                    // PhotoLab devices show no serial number.
+                    if (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_PHOTOLAB)
                     {
                         lblDevSerNo.Visible = false;
                         lblDevSerNoVal.Text = "";
@@ -600,9 +600,9 @@ namespace Update_II
                         lblDevSerNoVal.Text = Program.g_curDevice.Identity.m_strSerNo;
                     }
 
-                    // A program version exists only for PHOTOLAB and PHOTOFLEX, and only they show
+                    // A program version exists only for DEV_PHOTOFLEX and DEV_PHOTOFLEX_TURB, and only they show
                     // it.
-                    if ((Program.g_curDevice.Identity.m_devType == EDeviceType.PHOTOLAB) || (Program.g_curDevice.Identity.m_devType == EDeviceType.PHOTOFLEX))
+                    if ((Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_PHOTOFLEX) || (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_PHOTOFLEX_TURB))
                     {
                         lblDevProgVers.Visible = true;
                         lblDevProgVersVal.Visible = true;
@@ -623,7 +623,7 @@ namespace Update_II
                     lblDevNameVal.Text = Program.g_curDevice.Identity.m_strName;
                     lblDevPCBNoVal.Text = Program.g_curDevice.Identity.m_strPCBNumber;
                     lblDevSoftVersVal.Text = Program.g_curDevice.Identity.m_strSoftVersion;
-                    if (Program.g_curDevice.Identity.m_devType == EDeviceType.TURBIDITY)
+                    if (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_PHOTOLAB)
                     {
                         lblDevSerNo.Visible = false;
                         lblDevSerNoVal.Text = "";
@@ -634,7 +634,7 @@ namespace Update_II
                         lblDevSerNoVal.Text = Program.g_curDevice.Identity.m_strSerNo;
                     }
 
-                    if ((Program.g_curDevice.Identity.m_devType == EDeviceType.PHOTOLAB) || (Program.g_curDevice.Identity.m_devType == EDeviceType.PHOTOFLEX))
+                    if ((Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_PHOTOFLEX) || (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_PHOTOFLEX_TURB))
                     {
                         lblDevProgVers.Visible = true;
                         lblDevProgVersVal.Visible = true;
@@ -655,7 +655,7 @@ namespace Update_II
                     lblDevNameVal.Text = Program.g_curDevice.Identity.m_strName;
                     lblDevPCBNoVal.Text = Program.g_curDevice.Identity.m_strPCBNumber;
                     lblDevSoftVersVal.Text = Program.g_curDevice.Identity.m_strSoftVersion;
-                    if (Program.g_curDevice.Identity.m_devType == EDeviceType.TURBIDITY)
+                    if (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_PHOTOLAB)
                     {
                         lblDevSerNo.Visible = false;
                         lblDevSerNoVal.Text = "";
@@ -666,7 +666,7 @@ namespace Update_II
                         lblDevSerNoVal.Text = Program.g_curDevice.Identity.m_strSerNo;
                     }
 
-                    if ((Program.g_curDevice.Identity.m_devType == EDeviceType.PHOTOLAB) || (Program.g_curDevice.Identity.m_devType == EDeviceType.PHOTOFLEX))
+                    if ((Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_PHOTOFLEX) || (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_PHOTOFLEX_TURB))
                     {
                         lblDevProgVers.Visible = true;
                         lblDevProgVersVal.Visible = true;
@@ -696,7 +696,7 @@ namespace Update_II
                     lblDevNameVal.Text = Program.g_curDevice.Identity.m_strName;
                     lblDevPCBNoVal.Text = Program.g_curDevice.Identity.m_strPCBNumber;
                     lblDevSoftVersVal.Text = Program.g_curDevice.Identity.m_strSoftVersion;
-                    if (Program.g_curDevice.Identity.m_devType == EDeviceType.TURBIDITY)
+                    if (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_PHOTOLAB)
                     {
                         lblDevSerNo.Visible = false;
                         lblDevSerNoVal.Text = "";
@@ -707,7 +707,7 @@ namespace Update_II
                         lblDevSerNoVal.Text = Program.g_curDevice.Identity.m_strSerNo;
                     }
 
-                    if ((Program.g_curDevice.Identity.m_devType == EDeviceType.PHOTOLAB) || (Program.g_curDevice.Identity.m_devType == EDeviceType.PHOTOFLEX))
+                    if ((Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_PHOTOFLEX) || (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_PHOTOFLEX_TURB))
                     {
                         lblDevProgVers.Visible = true;
                         lblDevProgVersVal.Visible = true;
@@ -744,20 +744,20 @@ namespace Update_II
             // Check package content and adapt button texts and tables texts accordingly
             if (Program.g_curUpdate.GetProgFileVersion(ref strFile, ref strFilePhotoLabCommon, Program.g_curDevice.Identity.m_bIsM16C65, Program.g_curDevice.Identity.m_bIsReceiverBoardIdxB, Program.g_curDevice.Identity.m_devType))
             {
-                if ((Program.g_curDevice.Identity.m_devType == EDeviceType.PHOTOLAB) || (Program.g_curDevice.Identity.m_devType == EDeviceType.PHOTOFLEX))
+                if ((Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_PHOTOFLEX) || (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_PHOTOFLEX_TURB))
                 {
-                    // PhotoLab and PhotoFlex use two files, shown as "main / common".
+                    // pHotoFlex and pHotoFlex Turb use two files, shown as "main / common".
                     slbProgFile.Text = strFile + " / " + strFilePhotoLabCommon;
                 }
-                else if ((Program.g_curDevice.Identity.m_devType == EDeviceType.OXYGEN17) || (Program.g_curDevice.Identity.m_devType == EDeviceType.OXYGEN22))
+                else if ((Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_TURB_430_IR) || (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_TURB_430_T))
                 {
                     slbProgFile.Text = strFile;
                 }
-                else if ((Program.g_curDevice.Identity.m_devType == EDeviceType.EXTERNAL_TEMPERATURE_SENSOR) || (Program.g_curDevice.Identity.m_devType == EDeviceType.TERMINAL))
+                else if ((Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_TURB_750_IR) || (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_TURB_750_T))
                 {
                     slbProgFile.Text = strFile;
                 }
-                else if (Program.g_curDevice.Identity.m_devType == EDeviceType.TURBIDITY)
+                else if (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_PHOTOLAB)
                 {
                     slbProgFile.Text = strFile;
                 }
@@ -817,9 +817,9 @@ namespace Update_II
 
                     break;
                 case EFormState.UPDATE_SUCCESS:
-                    // Every type other than PHOTOLAB and PHOTOFLEX gets the turbidity success
+                    // Every type other than DEV_PHOTOFLEX and DEV_PHOTOFLEX_TURB gets the turbidity success
                     // note.
-                    if ((Program.g_curDevice.Identity.m_devType == EDeviceType.PHOTOLAB) || (Program.g_curDevice.Identity.m_devType == EDeviceType.PHOTOFLEX))
+                    if ((Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_PHOTOFLEX) || (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_PHOTOFLEX_TURB))
                     {
                         lblNote.Text = string.Format(Program.g_resMan.GetString("strUpdateSuccess"), Environment.NewLine) + Environment.NewLine + Environment.NewLine + string.Format(Program.g_resMan.GetString("strUpdateSuccessNotePHotoFlex"), Environment.NewLine);
                     }
@@ -830,9 +830,9 @@ namespace Update_II
 
                     break;
                 case EFormState.UPDATE_FAILED:
-                    // Types outside this list, TURBIDITY among them, get strErrUpdatePhotoLab.
-                    if ((Program.g_curDevice.Identity.m_devType == EDeviceType.PHOTOLAB) || (Program.g_curDevice.Identity.m_devType == EDeviceType.PHOTOFLEX) || (Program.g_curDevice.Identity.m_devType == EDeviceType.OXYGEN17) || (Program.g_curDevice.Identity.m_devType == EDeviceType.OXYGEN22)
-                        ||(Program.g_curDevice.Identity.m_devType == EDeviceType.EXTERNAL_TEMPERATURE_SENSOR) || (Program.g_curDevice.Identity.m_devType == EDeviceType.TERMINAL))
+                    // Types outside this list, DEV_PHOTOLAB among them, get strErrUpdatePhotoLab.
+                    if ((Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_PHOTOFLEX) || (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_PHOTOFLEX_TURB) || (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_TURB_430_IR) || (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_TURB_430_T)
+                        ||(Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_TURB_750_IR) || (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_TURB_750_T))
 
                     {
                         lblNote.Text = string.Format(Program.g_resMan.GetString("strErrUpdate"), Environment.NewLine);

@@ -61,12 +61,12 @@ namespace Update_II
     /// <param name="e">Event data</param>
     private void FormDevSelection_Shown(object sender, EventArgs e)
     {
-      ValvaNia.EManufacturerType deviceManufacturerType = ValvaNia.EManufacturerType.DEF_EDEVMANUF_WTW;
+      ValvaNia.EManufacturerType deviceManufacturerType = ValvaNia.EManufacturerType.MAN_QUALAREL;
       // Unless the package reports the partner manufacturer, the labels set in the constructor
       // stay. Only the captions change; the device types chosen on OK stay the same.
       if (Program.g_curUpdate.GetManufacturerFromPackage(ref deviceManufacturerType))
       {
-        if (deviceManufacturerType == ValvaNia.EManufacturerType.DEF_EDEVMANUF_Ponsel)
+        if (deviceManufacturerType == ValvaNia.EManufacturerType.MAN_CHEMETRICS)
         {
           this.radPHotoFlex.Text = "V-3000 / V-3000 Pro";
           this.radPHotoFlexTurb.Text = "V-3000 Turb";
@@ -96,19 +96,19 @@ namespace Update_II
       // constructor is kept.
       if (this.radPHotoFlex.Checked)
       {
-        m_devType = EDeviceType.CTList_WTW_pHotoFlex_STD;
+        m_devType = EDeviceType.DEV_PHOTOFLEX;
       }
       else if (this.radPHotoFlexTurb.Checked)
       {
-        m_devType = EDeviceType.CTList_WTW_pHotoFlex_Turb;
+        m_devType = EDeviceType.DEV_PHOTOFLEX_TURB;
       }
       else if (this.radTurb430IR.Checked)
       {
-        m_devType = EDeviceType.CTList_WTW_Turb_430_IR;
+        m_devType = EDeviceType.DEV_TURB_430_IR;
       }
       else if (this.radTurb430T.Checked)
       {
-        m_devType = EDeviceType.CTList_WTW_Turb_430_T;
+        m_devType = EDeviceType.DEV_TURB_430_T;
       }
 
       // Only OK writes the global device; Cancel leaves it unchanged.
@@ -130,15 +130,15 @@ namespace Update_II
     {
       // Any other type, pHotoFlex Turb included, falls through to that button, so one button is
       // always checked.
-      if (m_devType == EDeviceType.CTList_WTW_pHotoFlex_STD)
+      if (m_devType == EDeviceType.DEV_PHOTOFLEX)
       {
         this.radPHotoFlex.Checked = true;
       }
-      else if (m_devType == EDeviceType.CTList_WTW_Turb_430_IR)
+      else if (m_devType == EDeviceType.DEV_TURB_430_IR)
       {
         this.radTurb430IR.Checked = true;
       }
-      else if (m_devType == EDeviceType.CTList_WTW_Turb_430_T)
+      else if (m_devType == EDeviceType.DEV_TURB_430_T)
       {
         this.radTurb430T.Checked = true;
       }

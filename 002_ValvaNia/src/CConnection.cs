@@ -521,10 +521,10 @@ namespace ValvaNia
                 case EManufacturerType.MAN_QUALAREL:
                     strSendCmd += "0";
                     break;
-                case EManufacturerType.MAN_LANLAREN:
+                case EManufacturerType.MAN_CHEMETRICS:
                     strSendCmd += "1";
                     break;
-                case EManufacturerType.MAN_TALRAREL:
+                case EManufacturerType.MAN_YSI:
                     strSendCmd += "2";
                     break;
                 default: // QUALAREL Default
@@ -1267,11 +1267,11 @@ namespace ValvaNia
                 }
                 else if (subtoken[1] == "1")
                 {
-                    device.m_manType = EManufacturerType.MAN_LANLAREN;
+                    device.m_manType = EManufacturerType.MAN_CHEMETRICS;
                 }
                 else if (subtoken[1] == "2")
                 {
-                    device.m_manType = EManufacturerType.MAN_TALRAREL;
+                    device.m_manType = EManufacturerType.MAN_YSI;
                 }
                 else
                 {
