@@ -1,0 +1,38 @@
+using System.Windows.Forms;
+using Update_II.Properties;
+using ValvaNia;
+using Xunit;
+
+namespace Update_II.Tests
+{
+    public class Form1Tests
+    {
+        [Fact]
+        public void MainWindow_ShowsTheResourceTextsInEnglishAndAfterTheGermanMenuItemInGerman()
+        {
+            UiThread.Run(() =>
+            {
+                Settings.Default.uiLangCode = 1033;
+                using (Form1 frm = new Form1())
+                {
+                    frm.Show();
+                    Application.DoEvents();
+
+                    Assert.StartsWith("Update II", frm.Text);
+                    Assert.Equal("OK", UiThread.Field<Button>(frm, "cmdStartUpdate").Text);
+                    Assert.Equal("Device", UiThread.Field<GroupBox>(frm, "grpDevice").Text);
+                    Assert.StartsWith("Connect the device to the serial port", UiThread.Field<Label>(frm, "lblNote").Text);
+
+                    UiThread.Field<ToolStripMenuItem>(frm, "mtsMenuLangGerman").PerformClick();
+
+                    Assert.Equal(1031u, Settings.Default.uiLangCode);
+                    Assert.True(UiThread.Field<ToolStripMenuItem>(frm, "mtsMenuLangGerman").Checked);
+                    Assert.Equal("Gerät", UiThread.Field<GroupBox>(frm, "grpDevice").Text);
+                    Assert.Equal("&Sprache", UiThread.Field<ToolStripMenuItem>(frm, "mtsMenuLanguage").Text);
+                    Assert.StartsWith("Gerät an die serielle Schnittstelle", UiThread.Field<Label>(frm, "lblNote").Text);
+                    Settings.Default.uiLangCode = 1033;
+                }
+            });
+        }
+    }
+}
