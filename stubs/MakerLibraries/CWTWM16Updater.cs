@@ -36,7 +36,7 @@ namespace WTWM16Updater
         public bool GetCPUName(ref string strCPUName)
         {
             strCPUName = Ask("CPU?");
-            return strCPUName != null;
+            return !string.IsNullOrEmpty(strCPUName) && strCPUName != "?";
         }
 
         public bool Clear()
@@ -76,14 +76,15 @@ namespace WTWM16Updater
             return Ask("VALID") == "OK";
         }
 
-        // Returns the trimmed answer, or null when the line could not be sent or nothing came.
+        // Returns the first line of the answer ("?" for a command it doesn't know), or null when
+        // the line could not be sent or nothing came.
         private string Ask(string strLine)
         {
             List<byte> lbAnswer = new List<byte>();
 
             if (!m_serial.Write(strLine + "\r\n") || !m_serial.Read(lbAnswer, m_dwTimeOut_ms))
                 return null;
-            return Encoding.ASCII.GetString(lbAnswer.ToArray()).Trim();
+            return Encoding.ASCII.GetString(lbAnswer.ToArray()).Trim().Split('\r')[0];
         }
     }
 }
