@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using ValvaNia;
 using Xunit;
 
@@ -53,6 +55,42 @@ namespace Update_II.Tests
             {
                 Assert.True(new CUpdate().GetManufacturerFromPackage(ref manType));
                 Assert.Equal(EManufacturerType.MAN_UNKNOWN, manType);
+            }
+        }
+
+        // Runs the update on the device as Form1 does and returns its steps as the device received
+        // them: each image by its file name, the EEPROM writer, the manufacturer and the clock.
+        private static string[] UpdateSteps(TestDevice device, TestPackage package, bool bIntern, EDeviceType devType, bool bComplete)
+        {
+            UiThread.Run(() =>
+            {
+                Program.g_curDevice.ConnectedCOMPort = device.Port;
+                Program.g_curDevice.Baudrate = 4800;
+                Program.g_curDevice.DevType = devType;
+                Program.g_curDevice.Identity.m_bBootloaderActive = false;
+                Assert.True(Program.g_curUpdate.PerformSoftwareUpdate(bIntern, devType, EManufacturerType.MAN_CHEMETRICS, true, false, false, bComplete));
+            });
+            return device.Received().Select(s => package.NameOf(s) ?? s.Split('#')[0]).Where(s => s.Contains(".mot") || s == "U.402" || s == "U.360" || s == "A.1600").ToArray();
+        }
+
+        [Fact]
+        public void PerformSoftwareUpdate_FlashesEEPROMImageWriterAndSoftwareForACompletePHotoFlex()
+        {
+            using (TestDevice device = new TestDevice(25))
+            using (TestPackage package = new TestPackage("pHotoFlexEEP.mot", TestPackage.Image("1.01"), "pHotoFlex.mot", TestPackage.Image("1.06")))
+            {
+                Assert.Equal(new[] { "pHotoFlexEEP.mot", "U.402", "pHotoFlex.mot", "A.1600" }, UpdateSteps(device, package, false, EDeviceType.DEV_PHOTOFLEX, true));
+            }
+        }
+
+        [Fact]
+        public void PerformSoftwareUpdate_SkipsTheEEPROMForTurb750AndWritesTheManufacturerInInternalMode()
+        {
+            using (TestDevice device = new TestDevice(26))
+            using (TestPackage package = new TestPackage("Turb750EEP.mot", TestPackage.Image("1.01"), "Turb750.mot", TestPackage.Image("1.06")))
+            {
+                Assert.Equal(new[] { "Turb750.mot", "U.360", "A.1600" }, UpdateSteps(device, package, true, EDeviceType.DEV_TURB_750_IR, false));
+                Assert.Contains("U.360#1,1", device.Received());
             }
         }
     }

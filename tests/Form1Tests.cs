@@ -34,5 +34,32 @@ namespace Update_II.Tests
                 }
             });
         }
+
+        [Fact]
+        public void StartButton_UpdatesADeviceAt105ToThePackageAt106()
+        {
+            using (TestDevice device = new TestDevice(24))
+            using (new TestPackage("ProgDevice.ini", TestPackage.Ini("0"), "pHotoFlex.mot", TestPackage.Image("1.06"),
+                                   "pHotoFlexEEP.mot", TestPackage.Image("1.01")))
+            {
+                UiThread.Run(() =>
+                {
+                    Settings.Default.strLastCOMPort = device.Port;
+                    using (Form1 frm = new Form1())
+                    {
+                        frm.Show();
+                        Application.DoEvents();
+
+                        UiThread.Field<Button>(frm, "cmdStartUpdate").PerformClick();
+
+                        Assert.Equal("UPDATE_SUCCESS", UiThread.Field<object>(frm, "m_curState").ToString());
+                        Assert.StartsWith("Update successful.", UiThread.Field<Label>(frm, "lblNote").Text);
+                        Assert.Contains("Switch the pHotoFlex off and on again.", UiThread.Field<Label>(frm, "lblNote").Text);
+                        Assert.Equal("1.06", UiThread.Field<Label>(frm, "lblDevSoftVersVal").Text);
+                    }
+                });
+                Assert.Equal("1.06", Program.g_curDevice.Identity.m_strSoftVersion);
+            }
+        }
     }
 }

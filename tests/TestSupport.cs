@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -48,15 +49,20 @@ namespace Update_II.Tests
             if (bSecondMarker)
                 lbData.InsertRange(0, Enumerable.Repeat((byte)0xFF, 6));
             lbData.AddRange(Enumerable.Repeat((byte)0xFF, 16 - lbData.Count));
-            return Record(bSecondMarker ? 0x0BFFFAu : 0x0C0000u, lbData) + Record(0x0C0010u, Enumerable.Repeat((byte)0x5A, 16).ToList());
-        }
-
-        private static string Record(uint uiAddress, List<byte> lbData)
-        {
+            uint uiAddress = bSecondMarker ? 0x0BFFFAu : 0x0C0000u;
             List<byte> lbRecord = new List<byte> { (byte)(lbData.Count + 4), (byte)(uiAddress >> 16), (byte)(uiAddress >> 8), (byte)uiAddress };
             lbRecord.AddRange(lbData);
             lbRecord.Add((byte)~lbRecord.Sum(b => b));
             return "S2" + string.Concat(lbRecord.Select(b => b.ToString("X2"))) + "\r\n";
+        }
+
+        /// <summary>
+        /// The name of the package file that holds this S-record line, or null.
+        /// </summary>
+        public string NameOf(string strLine)
+        {
+            string strFile = m_lstFiles.FirstOrDefault(s => File.ReadAllLines(s).Contains(strLine));
+            return strFile == null ? null : Path.GetFileName(strFile);
         }
 
         public void Dispose()
@@ -96,21 +102,43 @@ namespace Update_II.Tests
 
     static class UiThread
     {
+        private static BlockingCollection<Action> s_queue = new BlockingCollection<Action>();
+
         /// <summary>
-        /// Runs a test body on a thread of its own, as the program's UI thread runs, so that the
-        /// modal progress dialogs get their completion back on it.
+        /// One thread for all test bodies that touch the forms, with the synchronization context
+        /// that Application.Run gives the program's single UI thread (Mono binds that context to
+        /// the first thread that uses it), so that the modal progress dialogs get their
+        /// completion back on it.
+        /// </summary>
+        static UiThread()
+        {
+            Thread thread = new Thread(() =>
+            {
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                foreach (Action action in s_queue.GetConsumingEnumerable())
+                    action();
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+        }
+
+        /// <summary>
+        /// Runs a test body on the UI thread. A body that hangs, say in a message box, fails after
+        /// five minutes.
         /// </summary>
         public static void Run(Action action)
         {
             Exception excCaught = null;
-            Thread thread = new Thread(() =>
+            ManualResetEventSlim evtDone = new ManualResetEventSlim();
+
+            s_queue.Add(() =>
             {
                 try { action(); }
                 catch (Exception exc) { excCaught = exc; }
+                evtDone.Set();
             });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
+            Assert.True(evtDone.Wait(TimeSpan.FromMinutes(5)), "The test body hung.");
             if (excCaught != null)
                 ExceptionDispatchInfo.Capture(excCaught).Throw();
         }
