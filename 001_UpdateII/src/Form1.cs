@@ -154,6 +154,9 @@ namespace Update_II
             // --- Update user settings ---
             try
             {
+                // Mono saves a setting that still holds its default as empty, which would leave no
+                // last COM port for the next start; assigning it marks it for saving.
+                Settings.Default.strLastCOMPort = Settings.Default.strLastCOMPort;
                 Settings.Default.Save();
             }
             catch (Exception exc)
