@@ -46,12 +46,12 @@ namespace Update_II.Tests
             EManufacturerType manType = EManufacturerType.MAN_YSI;
 
             Assert.False(new CUpdate().GetManufacturerFromPackage(ref manType));
-            using (new TestPackage("ProgDevice.ini", TestPackage.Ini("1")))
+            using (new TestPackage("ProgDevice.ini", "[common]\r\nmanufacturer = 2\r\n"))
             {
                 Assert.True(new CUpdate().GetManufacturerFromPackage(ref manType));
-                Assert.Equal(EManufacturerType.MAN_CHEMETRICS, manType);
+                Assert.Equal(EManufacturerType.MAN_YSI, manType);
             }
-            using (new TestPackage("ProgDevice.ini", "[common]\r\nmanufacturer = 7\r\n"))
+            using (new TestPackage("ProgDevice.ini", TestPackage.Ini("7")))
             {
                 Assert.True(new CUpdate().GetManufacturerFromPackage(ref manType));
                 Assert.Equal(EManufacturerType.MAN_UNKNOWN, manType);
