@@ -47,8 +47,8 @@ namespace Update_II
             // Within each branch the later assignment wins, so a non-M16C65 CPU overrides the
             // receiver-board choice. For example, an M16C65 device with board index B reads
             // pHotoFlexEEP_v01.mot, while a non-M16C65 device always reads pHotoFlexEEP_PT.mot.
-            // DEV_PHOTOFLEX devices use the _P software image where the others use _T. Unknown device types
-            // return false.
+            // DEV_PHOTOFLEX devices use the _P software image where the others use _T. Unknown
+            // device types return false.
             if (devType == EDeviceType.DEV_PHOTOFLEX)
             {
                 strFilePath = strPath + m_strProgFileNamepHotoFlex;
@@ -164,8 +164,8 @@ namespace Update_II
                 strFilePath    = strPath + @"ProgDevice.ini";
                 CIni    ini        = new CIni(strFilePath);
 
-                // A missing or unknown value leaves MAN_UNKNOWN and still returns true. False is returned
-                // only when an exception is thrown.
+                // A missing or unknown value leaves MAN_UNKNOWN and still returns true. False is
+                // returned only when an exception is thrown.
                 strParameter = ini.getValue("Common", "Manufacturer", true);
                 if (strParameter == "0")
                     manType = EManufacturerType.MAN_QUALAREL;

@@ -32,8 +32,8 @@ namespace Update_II
 
         /// <summary>
         /// Internal mode has several effects. It forces the update whatever the versions, offers
-        /// the device selection dialog and skips the DEV_PHOTOFLEX/DEV_PHOTOFLEX_TURB manufacturer check. It also
-        /// keeps the start button enabled after a successful update.
+        /// the device selection dialog and skips the DEV_PHOTOFLEX/DEV_PHOTOFLEX_TURB manufacturer
+        /// check. It also keeps the start button enabled after a successful update.
         /// </summary>
         private bool m_bIsIntern;
 
@@ -337,9 +337,9 @@ namespace Update_II
                     bProgramVersionOk = true;
                     if (Program.g_curUpdate.GetManufacturerFromPackage(ref manType))
                     {
-                        // The manufacturer must match the package only for DEV_PHOTOFLEX and DEV_PHOTOFLEX_TURB
-                        // outside internal mode. Other types only need the package to name some
-                        // manufacturer.
+                        // The manufacturer must match the package only for DEV_PHOTOFLEX and
+                        // DEV_PHOTOFLEX_TURB outside internal mode. Other types only need the package
+                        // to name some manufacturer.
                         if ((m_bIsIntern == false) && ((Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_PHOTOFLEX) || (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_PHOTOFLEX_TURB)))
                         {
                             if (manType != Program.g_curDevice.Identity.m_manType)
@@ -485,8 +485,8 @@ namespace Update_II
 
         /// <summary>
         /// This derives the device type from the package content when the device cannot report it.
-        /// It returns false, with devType DEV_UNKNOWN, when none of the three probed types is in the
-        /// package.
+        /// It returns false, with devType DEV_UNKNOWN, when none of the three probed types is in
+        /// the package.
         /// </summary>
         private bool GetDevTypeFromFile(ref EDeviceType devType)
         {
@@ -603,8 +603,8 @@ namespace Update_II
                         lblDevSerNoVal.Text = Program.g_curDevice.Identity.m_strSerNo;
                     }
 
-                    // A program version exists only for DEV_PHOTOFLEX and DEV_PHOTOFLEX_TURB, and only they show
-                    // it.
+                    // A program version exists only for DEV_PHOTOFLEX and DEV_PHOTOFLEX_TURB, and only
+                    // they show it.
                     if ((Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_PHOTOFLEX) || (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_PHOTOFLEX_TURB))
                     {
                         lblDevProgVers.Visible = true;
@@ -820,8 +820,8 @@ namespace Update_II
 
                     break;
                 case EFormState.UPDATE_SUCCESS:
-                    // Every type other than DEV_PHOTOFLEX and DEV_PHOTOFLEX_TURB gets the turbidity success
-                    // note.
+                    // Every type other than DEV_PHOTOFLEX and DEV_PHOTOFLEX_TURB gets the turbidity
+                    // success note.
                     if ((Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_PHOTOFLEX) || (Program.g_curDevice.Identity.m_devType == EDeviceType.DEV_PHOTOFLEX_TURB))
                     {
                         lblNote.Text = string.Format(Program.g_resMan.GetString("strUpdateSuccess"), Environment.NewLine) + Environment.NewLine + Environment.NewLine + string.Format(Program.g_resMan.GetString("strUpdateSuccessNotePHotoFlex"), Environment.NewLine);
