@@ -39,7 +39,7 @@ namespace Update_II.Tests
         {
             UiThread.Run(() =>
             {
-                using (new TestPackage("ProgDevice.ini", TestPackage.Ini("1", "true")))
+                using (new TestPackage("ProgDevice.ini", TestPackage.Ini("1")))
                 using (FormDevSelection frm = new FormDevSelection(EDeviceType.DEV_PHOTOFLEX))
                 {
                     frm.Show();

@@ -33,9 +33,9 @@ namespace Update_II.Tests
             }
         }
 
-        public static string Ini(string strManufacturer, string strIntern = "false")
+        public static string Ini(string strManufacturer)
         {
-            return "[Common]\r\nProdName=\r\nManufacturer=" + strManufacturer + "\r\nIntern=" + strIntern + "\r\nUSB=false\r\n";
+            return "[Common]\r\nProdName=\r\nManufacturer=" + strManufacturer + "\r\nIntern=false\r\nUSB=false\r\n";
         }
 
         /// <summary>
