@@ -25,7 +25,6 @@ namespace DeviceStandIn
         };
         private Dictionary<uint, byte> m_dicFlash = new Dictionary<uint, byte>();
         private string m_strLastFlashed = "";
-        private DateTime m_dtClock = DateTime.MinValue;
         private TextWriter m_twLog;
         private TcpListener m_listener;
 
@@ -205,8 +204,7 @@ namespace DeviceStandIn
 
         private void SetClock(DateTime dtClock)
         {
-            m_dtClock = dtClock;
-            Log("clock := " + m_dtClock.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture));
+            Log("clock := " + dtClock.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture));
         }
 
         private void Log(string strText)
