@@ -45,17 +45,27 @@ namespace Update_II.Tests
                 UiThread.Run(() =>
                 {
                     Settings.Default.strLastCOMPort = device.Port;
-                    using (Form1 frm = new Form1())
+                    // A control touched from the progress dialogs' worker thread throws, and the
+                    // step fails.
+                    Control.CheckForIllegalCrossThreadCalls = true;
+                    try
                     {
-                        frm.Show();
-                        Application.DoEvents();
+                        using (Form1 frm = new Form1())
+                        {
+                            frm.Show();
+                            Application.DoEvents();
 
-                        UiThread.Field<Button>(frm, "cmdStartUpdate").PerformClick();
+                            UiThread.Field<Button>(frm, "cmdStartUpdate").PerformClick();
 
-                        Assert.Equal("UPDATE_SUCCESS", UiThread.Field<object>(frm, "m_curState").ToString());
-                        Assert.StartsWith("Update successful.", UiThread.Field<Label>(frm, "lblNote").Text);
-                        Assert.Contains("Switch the pHotoFlex off and on again.", UiThread.Field<Label>(frm, "lblNote").Text);
-                        Assert.Equal("1.06", UiThread.Field<Label>(frm, "lblDevSoftVersVal").Text);
+                            Assert.Equal("UPDATE_SUCCESS", UiThread.Field<object>(frm, "m_curState").ToString());
+                            Assert.StartsWith("Update successful.", UiThread.Field<Label>(frm, "lblNote").Text);
+                            Assert.Contains("Switch the pHotoFlex off and on again.", UiThread.Field<Label>(frm, "lblNote").Text);
+                            Assert.Equal("1.06", UiThread.Field<Label>(frm, "lblDevSoftVersVal").Text);
+                        }
+                    }
+                    finally
+                    {
+                        Control.CheckForIllegalCrossThreadCalls = false;
                     }
                 });
                 Assert.Equal("1.06", Program.g_curDevice.Identity.m_strSoftVersion);

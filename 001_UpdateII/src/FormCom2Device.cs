@@ -66,6 +66,7 @@ namespace Update_II
             this.sstStatusBarProgress.SizingGrip = false;
             this.cmdCancel.Visible = false;
             this.bgwCom2Device.WorkerSupportsCancellation = true;
+            this.UseWaitCursor = true;
             this.Text = Program.g_resMan.GetString("strMsgBoxInfo");
             this.cmdCancel.Text = Program.g_resMan.GetString("strCommonCancel");
             this.lblPleaseWait.Text = Program.g_resMan.GetString("strCommonPleaseWait") + "...";
@@ -107,17 +108,19 @@ namespace Update_II
 
             m_bBusy = true;
             m_devCmd = EDeviceCommand.DEV_FIND_DEVICE;
+            m_strData = "";
             m_nProgress = 0;
             this.spbProgress.Value = m_nProgress;
 
             // Timer interval is 700 ms per serial port, because each port is probed in turn. With
-            // 3 ports one tick is 2100 ms, so the bar gains 1% every 2.1 s.
+            // 3 ports one tick is 2100 ms, so the bar gains 1% every 2.1 s. With no port listed it
+            // stays 700 ms, as the last used port is still tried.
             foreach (string strPortName in SerialPort.GetPortNames())
             {
                 nWaitTime += 700;
             }
 
-            this.timPoll.Interval = nWaitTime;
+            this.timPoll.Interval = Math.Max(nWaitTime, 700);
             this.timPoll.Start();
             // Cancel is made visible only for the port search. The constructor hides it for every
             // other command.
@@ -286,7 +289,6 @@ namespace Update_II
             // Preset to failure. Every early return leaves 255, and only full success sets 0 at
             // the end.
             e.Result = 255L;
-            this.UseWaitCursor = true;
 
             switch(m_devCmd)
             {
@@ -425,7 +427,6 @@ namespace Update_II
                     {
                         // On failure, m_strData keeps the port log, so the caller can show it
                         // through DataStr.
-                        this.UseWaitCursor = false;
                         return;
                     }
 
@@ -436,7 +437,6 @@ namespace Update_II
                     // clears both before starting.
                     if(!Program.g_curDevice.TunnelDEVIdentify(ref m_nErrCode, ref m_strData))
                     {
-                        this.UseWaitCursor = false;
                         return;
                     }
 
@@ -445,7 +445,6 @@ namespace Update_II
                 case EDeviceCommand.DEV_PROGRAM:
                     if (!Program.g_curDevice.TunnelDEVProgram(m_strData, m_bData, this.CallbackUpdateProgress))
                     {
-                        this.UseWaitCursor = false;
                         return;
                     }
 
@@ -454,7 +453,6 @@ namespace Update_II
                 case EDeviceCommand.DEV_START_EEPWRITER:
                     if(!Program.g_curDevice.TunnelDEVStartEEPWriter())
                     {
-                        this.UseWaitCursor = false;
                         return;
                     }
 
@@ -463,7 +461,6 @@ namespace Update_II
                 case EDeviceCommand.DEV_SET_DATETIME:
                     if(!Program.g_curDevice.TunnelDEVSetDateTime(m_dtData))
                     {
-                        this.UseWaitCursor = false;
                         return;
                     }
 
@@ -472,19 +469,16 @@ namespace Update_II
                 case EDeviceCommand.DEV_SET_MANUFACTURER:
                     if (!Program.g_curDevice.TunnelDEVSetManufacturer(m_manType))
                     {
-                        this.UseWaitCursor = false;
                         return;
                     }
 
                     break;
 
                 default:
-                    this.UseWaitCursor = false;
                     return;
             }
 
             e.Result = 0L;
-            this.UseWaitCursor = false;
         }
 
         private void bgwCom2Device_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
