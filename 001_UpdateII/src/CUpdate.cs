@@ -135,14 +135,18 @@ namespace Update_II
                 return false;
 
             // Major and minor are combined as major*100+minor, so "1.23" gives 123 and "1.5" gives
-            // 105. Text that does not split into exactly two parts leaves 0 and still returns
+            // 105. Text that does not split into exactly two numbers leaves 0 and still returns
             // true.
             strVersionParts = strFilePath.Split('.');
             if (strVersionParts.GetLength(0) == 2)
             {
-                nVersionSoftware =  int.Parse(strVersionParts[0]);
-                nVersionSoftware = (nVersionSoftware * 100);
-                nVersionSoftware = nVersionSoftware + int.Parse(strVersionParts[1]);
+                try
+                {
+                    nVersionSoftware =  int.Parse(strVersionParts[0]);
+                    nVersionSoftware = (nVersionSoftware * 100);
+                    nVersionSoftware = nVersionSoftware + int.Parse(strVersionParts[1]);
+                }
+                catch (System.Exception) { nVersionSoftware = 0; }
             }
 
             return true;
@@ -387,6 +391,8 @@ namespace Update_II
                 else
                 {
                     nStart        = strFileContent.IndexOf(m_strVersionIdentifier2);
+                    if (nStart < 0)
+                        return false;
                     // The character right after the 9-character second marker is read as one hex
                     // digit. For example, 'A' gives nEchoCount 10 and an offset of 10 + 2*(16-10)
                     // = 22; the 12 digits from there are taken.
