@@ -30,6 +30,7 @@ namespace Update_II
                 // This is copied before the result check, so the caller gets the form's text on
                 // failure as well as on success.
                 strErrMsg = formCom2Device.DataStr;
+                formCom2Device.Dispose();
                 
                 if (resultDevConnect != System.Windows.Forms.DialogResult.OK)
                     return false;
@@ -60,11 +61,14 @@ namespace Update_II
                     return false;
                 }
 
-                if (formCom2Device.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                using (formCom2Device)
                 {
-                    nErrCode  = formCom2Device.ErrCode;
-                    strErrMsg = formCom2Device.DataStr;
-                    return false;
+                    if (formCom2Device.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                    {
+                        nErrCode  = formCom2Device.ErrCode;
+                        strErrMsg = formCom2Device.DataStr;
+                        return false;
+                    }
                 }
             }
             catch (System.Exception) { nErrCode = -3; return false; }
@@ -89,8 +93,11 @@ namespace Update_II
                 if (!formCom2Device.AsyncDEVProgram(strProgDirPath + strProgFileName, bDelay))
                     return false;
 
-                if (formCom2Device.ShowDialog() != System.Windows.Forms.DialogResult.OK)
-                    return false;
+                using (formCom2Device)
+                {
+                    if (formCom2Device.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                        return false;
+                }
             }
             catch (System.Exception) { return false; }
 
@@ -109,8 +116,11 @@ namespace Update_II
                 if (!formCom2Device.AsyncDEVStartEEPWriter())
                     return false;
 
-                if (formCom2Device.ShowDialog() != System.Windows.Forms.DialogResult.OK)
-                    return false;
+                using (formCom2Device)
+                {
+                    if (formCom2Device.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                        return false;
+                }
             }
             catch (System.Exception) { return false; }
 
@@ -129,8 +139,11 @@ namespace Update_II
                 if (!formCom2Device.AsyncDEVSetDateTime(setDateTime))
                     return false;
 
-                if (formCom2Device.ShowDialog() != System.Windows.Forms.DialogResult.OK)
-                    return false;
+                using (formCom2Device)
+                {
+                    if (formCom2Device.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                        return false;
+                }
             }
             catch (System.Exception) { return false; }
 
@@ -149,8 +162,11 @@ namespace Update_II
                 if (!formCom2Device.AsyncDEVSetManufacturer(manType))
                     return false;
 
-                if (formCom2Device.ShowDialog() != System.Windows.Forms.DialogResult.OK)
-                    return false;
+                using (formCom2Device)
+                {
+                    if (formCom2Device.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                        return false;
+                }
             }
             catch (System.Exception) { return false; }
 

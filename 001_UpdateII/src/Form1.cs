@@ -208,6 +208,7 @@ namespace Update_II
         {
             var frm = new FormAbout();
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         // Start Update Button
@@ -320,6 +321,7 @@ namespace Update_II
                     {
                         var frmDevSel = new FormDevSelection(Program.g_curDevice.Identity.m_devType);
                         rstDevSel = frmDevSel.ShowDialog();
+                        frmDevSel.Dispose();
                     }
 
                     if (rstDevSel != DialogResult.OK)
