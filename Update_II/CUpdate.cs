@@ -123,21 +123,20 @@ namespace Update_II
                                        bool bIsM16C65, bool bIsReceiverBoardIdxB, EDeviceType devType)
         //=======================================================================
         {
-            string        strFilePath             = "";
-            string        strFilePathPrograms        = "";
+            string        strVersionSoftware      = "";
+            string        strVersionPrograms      = "";
             string[]        strVersionParts;
 
             nVersionSoftware = 0;
 
-            // The software version string is written into strFilePath, and the programs version is
-            // not used.
-            if (GetProgFileVersion(ref strFilePath, ref strFilePathPrograms, bIsM16C65, bIsReceiverBoardIdxB, devType) == false)
+            // The programs version is not used.
+            if (GetProgFileVersion(ref strVersionSoftware, ref strVersionPrograms, bIsM16C65, bIsReceiverBoardIdxB, devType) == false)
                 return false;
 
             // Major and minor are combined as major*100+minor, so "1.23" gives 123 and "1.5" gives
             // 105. Text that does not split into exactly two numbers leaves 0 and still returns
             // true.
-            strVersionParts = strFilePath.Split('.');
+            strVersionParts = strVersionSoftware.Split('.');
             if (strVersionParts.GetLength(0) == 2)
             {
                 try

@@ -493,8 +493,8 @@ namespace Update_II
         private bool GetDevTypeFromFile(ref EDeviceType devType)
         {
             string pakFile;
-            bool bHasMainInclMM_PhotoLab = false;
-            bool bHasMainInclMM_EXT17 = false;
+            bool bHasMainInclMM_pHotoFlex = false;
+            bool bHasMainInclMM_Turb750 = false;
             bool bGetTypeOk = false;
             // This is only a sink for the version output of the probes below.
             int iDummy = 0;
@@ -511,26 +511,26 @@ namespace Update_II
             }
 
             // get device type by checking .sdf file
-            bHasMainInclMM_PhotoLab = Program.g_curUpdate.GetProgFileVersion(ref iDummy, true, false, EDeviceType.DEV_PHOTOFLEX);
+            bHasMainInclMM_pHotoFlex = Program.g_curUpdate.GetProgFileVersion(ref iDummy, true, false, EDeviceType.DEV_PHOTOFLEX);
             // All probes pass true for M16C65 and false for receiver board index B. Only whether a
             // file exists matters; the version written to iDummy is discarded.
-            bool bHasMainInclMM_Turbidity = Program.g_curUpdate.GetProgFileVersion(ref iDummy, true, false, EDeviceType.DEV_PHOTOLAB);
-            bHasMainInclMM_EXT17 = Program.g_curUpdate.GetProgFileVersion(ref iDummy, true, false, EDeviceType.DEV_TURB_750_IR);
+            bool bHasMainInclMM_PhotoLab = Program.g_curUpdate.GetProgFileVersion(ref iDummy, true, false, EDeviceType.DEV_PHOTOLAB);
+            bHasMainInclMM_Turb750 = Program.g_curUpdate.GetProgFileVersion(ref iDummy, true, false, EDeviceType.DEV_TURB_750_IR);
 
             // The checks run in a fixed order: PhotoLab, then Turb 750 IR, then pHotoFlex. If
             // the package holds files for several types, the first match in this
             // order wins.
-            if (bHasMainInclMM_Turbidity)
+            if (bHasMainInclMM_PhotoLab)
             {
                 devType = EDeviceType.DEV_PHOTOLAB;
                 bGetTypeOk = true;
             }
-            else if (bHasMainInclMM_EXT17)
+            else if (bHasMainInclMM_Turb750)
             {
                 devType = EDeviceType.DEV_TURB_750_IR;
                 bGetTypeOk = true;
             }
-            else if (bHasMainInclMM_PhotoLab)
+            else if (bHasMainInclMM_pHotoFlex)
             {
                 devType = EDeviceType.DEV_PHOTOFLEX;
                 bGetTypeOk = true;
