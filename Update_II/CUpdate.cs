@@ -395,7 +395,7 @@ namespace Update_II
                     // The character right after the 9-character second marker is read as one hex
                     // digit. For example, 'A' gives nEchoCount 10 and an offset of 10 + 2*(16-10)
                     // = 22; the 12 digits from there are taken.
-                    nEchoCount    = Convert.ToInt32(strFileContent.Substring(nStart + 9, 1), 16);
+                    nEchoCount    = Convert.ToInt32(strFileContent.Substring(nStart + m_strVersionIdentifier2.Length, 1), 16);
                     nStartOffset= 16 - nEchoCount;
                     nStartOffset= 10 + (2*nStartOffset);
                     strNum = strFileContent.Substring(nStart + nStartOffset, 12);

@@ -221,7 +221,7 @@ namespace Update_II
             // integer with the device's SoftVersion.
             int iFlexVers = 0;
             int iErrCode;
-            EManufacturerType manType = (EManufacturerType)0;
+            EManufacturerType manType = EManufacturerType.MAN_UNKNOWN;
 
             bool bProgramVersionOk = true;
             bool bBootloaderActive = false;
@@ -262,7 +262,7 @@ namespace Update_II
                             // This fallback manufacturer is used only when recovering from the
                             // bootloader. On the normal path a package without a manufacturer is
                             // rejected as invalid.
-                            manType = (EManufacturerType)1;
+                            manType = EManufacturerType.MAN_QUALAREL;
                         }
 
                         m_curState = EFormState.PROGRAMMING;
