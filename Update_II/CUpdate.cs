@@ -436,8 +436,8 @@ namespace Update_II
                 // trailing digit is ignored, and a non-hex pair makes the method return false.
                 for (int i = 0; i <= strHex.Length - 2; i += 2)
                 {
-                    strBuilder.Append(Convert.ToString(Convert.ToChar(int.Parse(strHex.Substring(i, 2),
-                                      System.Globalization.NumberStyles.HexNumber))));
+                    strBuilder.Append(Convert.ToChar(int.Parse(strHex.Substring(i, 2),
+                                      System.Globalization.NumberStyles.HexNumber)));
                 }
 
                 strAscii = strBuilder.ToString();

@@ -28,7 +28,7 @@ namespace Update_II
             UPDATE_FAILED = 5
         }
 
-        private Form1.EFormState m_curState;
+        private EFormState m_curState;
 
         /// <summary>
         /// Internal mode has several effects. It forces the update whatever the versions, offers
@@ -405,7 +405,6 @@ namespace Update_II
                                 if (Program.g_curDevice.Identity.SoftVersion == iFlexVers)
                                 {
                                     DialogResult rst = DialogResult.None;
-                                    rst = DialogResult.No;
 
                                     // For these types the reinstall question defaults to No. All
                                     // other types use the default button, Yes.

@@ -14,34 +14,28 @@ namespace ValvaNia
 
         public bool IsAnswerOK( string strAnswerStream)
         {
-            bool err = false;
-
             if( strAnswerStream.Contains(m_MarkerOK) )
-                return err = true;
+                return true;
 
-            return err;
+            return false;
         }
 
         public bool IsAnswerReadable(string strAnswerStream)
         {
-            bool err = false;
-
             // True when the answer contains "!", "?" or "INVALID", which means a well-formed
             // answer of either kind arrived.
             if (!((!strAnswerStream.Contains(m_MarkerOK)) && (!strAnswerStream.Contains(m_MarkerErr)))
                 || (strAnswerStream.Contains(m_MarkerInvalid)))
-                return err = true;
+                return true;
 
-            return err;
+            return false;
         }
         public bool IsAnswerPrompt(string strAnswerStream)
         {
-            bool err = false;
-
             if (strAnswerStream.Contains(m_Prompt))
-                return err = true;
+                return true;
 
-            return err;
+            return false;
         }
 
     }
