@@ -20,8 +20,6 @@ namespace Update_II
     /// <param name="devType"></param>
     public FormDevSelection(EDeviceType devType)
     {
-      // Needs the controls and m_devType set above; it preselects the radio button for the given
-      // type.
       InitializeComponent();
 
       m_devType = devType;
@@ -47,6 +45,8 @@ namespace Update_II
       this.cmdCancel.TabIndex = 1;
       this.grpDevice.TabIndex = 2;
 
+      // Needs the controls and m_devType set above; it preselects the radio button for the given
+      // type.
       this.AdaptControls();
     }
 
